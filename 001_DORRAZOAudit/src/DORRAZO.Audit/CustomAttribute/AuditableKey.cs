@@ -1,0 +1,8 @@
+namespace DORRAZO.Audit.CustomAttribute
+{
+    [AttributeUsage(AttributeTargets.Property, AllowMultiple = true)]
+    public class AuditableKey : Attribute
+    {
+
+    }
+}

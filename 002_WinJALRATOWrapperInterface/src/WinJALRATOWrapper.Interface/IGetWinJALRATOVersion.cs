@@ -1,0 +1,7 @@
+namespace DorraZo.WinJALRATOWrapper.Interface
+{
+    public interface IGetWinJALRATOVersion
+    {
+        string Execute();
+    }
+}

@@ -1,0 +1,38 @@
+using Microsoft.EntityFrameworkCore;
+using OPCUA.Admin.Model.Entities;
+using OPCUA.Admin.Repository;
+using OPCUA.Admin.Usecase.Interface;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace OPCUA.Admin.Usecase
+{
+    public class FindAndRemoveDeletedCollectionPlans : IFindAndRemoveDeletedCollectionPlans
+    {
+        public async Task Execute()
+        {
+            var dataContext = new DataContext();
+            var dbCollectionPlanStatus = await dataContext.CollectionPlanStatus.ToListAsync();
+
+            if (dbCollectionPlanStatus == null || dbCollectionPlanStatus.Count == 0)
+                return;
+
+            var dbCollectionPlanWork = await dataContext.CollectionPlanWork.ToListAsync();
+
+            var filteredStatuses = new List<CollectionPlanStatus>();
+
+            foreach (var status in dbCollectionPlanStatus)
+            {
+                var correctWork = dbCollectionPlanWork.Find(w => status.WorkId == w.Id);
+
+                if (correctWork == null)
+                    filteredStatuses.Add(status);
+            }
+
+            if (filteredStatuses.Count == 0)
+                return;
+            dataContext.CollectionPlanStatus.RemoveRange(filteredStatuses);
+            await dataContext.SaveChangesAsync();
+        }
+    }
+}

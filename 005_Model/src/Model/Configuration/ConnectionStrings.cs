@@ -1,0 +1,7 @@
+namespace OPCUA.Admin.Model.Configuration
+{
+    public class ConnectionStrings
+    {
+        public string WinJALRATOEntities { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace OPCUA.Admin.Model.Configuration
+{
+    public class LoggerOptions
+    {
+        public string LogFolder { get; set; }
+    }
+}

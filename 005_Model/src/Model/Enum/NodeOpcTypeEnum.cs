@@ -1,0 +1,8 @@
+namespace OPCUA.Admin.Model.Enum
+{
+    public enum NodeOpcTypeEnum
+    {
+        Folder,
+        Tag
+    }
+}

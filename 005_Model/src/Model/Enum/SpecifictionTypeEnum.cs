@@ -1,0 +1,9 @@
+namespace OPCUA.Admin.Model.Enum
+{
+    public enum SpecifictionTypeEnum
+    {
+        Bilateral,
+        UnilateralUpper,
+        UnilateralLower
+    }
+}

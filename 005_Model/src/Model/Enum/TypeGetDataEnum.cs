@@ -1,0 +1,12 @@
+using System.ComponentModel;
+
+namespace OPCUA.Admin.Model.Enum
+{
+    public enum TypeGetDataEnum
+    {
+        [Description("Subscribe")]
+        Suscribe,
+        [Description("Refresh")]
+        Refresh
+    }
+}

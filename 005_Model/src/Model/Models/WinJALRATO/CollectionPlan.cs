@@ -1,0 +1,19 @@
+using OPCUA.Admin.Model.Interface;
+using System.Collections.Generic;
+
+namespace OPCUA.Admin.Model.WinJALRATO
+{
+    public class CollectionPlan : ITreeWinJALRATO
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public int ParentId { get; set; }
+        public bool? IsDone { get; set; }
+        public List<ITreeWinJALRATO> Childrens { get; set; }
+
+        public CollectionPlan()
+        {
+            Childrens = new List<ITreeWinJALRATO>();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using OPCUA.Admin.Model.Opc;
+
+namespace OPCUA.Admin.View.Model
+{
+    public interface IConfigurableWrapper
+    {
+        void SetTagOpc(TagOpc tagOpc);
+        TagOpc GetTagOpc();
+    }
+}

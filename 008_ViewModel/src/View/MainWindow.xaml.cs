@@ -1,0 +1,18 @@
+using LauncherPro.ViewModels;
+using System.Windows;
+
+namespace LauncherPro.Views
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow
+    {
+        public MainWindow(MainViewModel vm)
+        {
+            InitializeComponent();
+            DataContext = vm;
+            vm.SnackbarMessageQueue = MainSnackbar.MessageQueue;
+        }
+    }
+}
