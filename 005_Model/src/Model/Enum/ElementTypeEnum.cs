@@ -4,6 +4,9 @@ namespace OPCUA.Admin.Model.Enum
     {
         V = 0,
         A = 1,
-        T = 3
+        T = 3,
+        Element,
+        Operation,
+        Group
     }
 }

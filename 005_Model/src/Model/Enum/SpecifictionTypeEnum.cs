@@ -4,6 +4,9 @@ namespace OPCUA.Admin.Model.Enum
     {
         Bilateral,
         UnilateralUpper,
-        UnilateralLower
+        UnilateralLower,
+        Unkonw,
+        Frequent,
+        Range
     }
 }

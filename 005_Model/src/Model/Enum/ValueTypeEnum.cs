@@ -9,6 +9,14 @@ namespace OPCUA.Admin.Model.Enum
         [Description("Value")]
         Value,
         [Description("UpperSpecificationLimit")]
-        USL
+        USL,
+        [Description("Constant")]
+        Constant,
+        [Description("Reference")]
+        Reference,
+        [Description("Status")]
+        Status,
+        [Description("Arrived")]
+        Arrived
     }
 }
