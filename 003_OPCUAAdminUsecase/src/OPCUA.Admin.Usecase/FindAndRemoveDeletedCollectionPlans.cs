@@ -12,18 +12,18 @@ namespace OPCUA.Admin.Usecase
         public async Task Execute()
         {
             var dataContext = new DataContext();
-            var dbCollectionPlanStatus = await dataContext.CollectionPlanStatus.ToListAsync();
+            var dbCollectionPlanStatus = await dataContext.CollectionPlansStatus.ToListAsync();
 
             if (dbCollectionPlanStatus == null || dbCollectionPlanStatus.Count == 0)
                 return;
 
-            var dbCollectionPlanWork = await dataContext.CollectionPlanWork.ToListAsync();
+            var dbCollectionPlanWork = await dataContext.CollectionPlans.ToListAsync();
 
             var filteredStatuses = new List<CollectionPlanStatus>();
 
             foreach (var status in dbCollectionPlanStatus)
             {
-                var correctWork = dbCollectionPlanWork.Find(w => status.WorkId == w.Id);
+                var correctWork = dbCollectionPlanWork.Find(w => status.CollectionPlanId == w.Id);
 
                 if (correctWork == null)
                     filteredStatuses.Add(status);
@@ -31,7 +31,7 @@ namespace OPCUA.Admin.Usecase
 
             if (filteredStatuses.Count == 0)
                 return;
-            dataContext.CollectionPlanStatus.RemoveRange(filteredStatuses);
+            dataContext.CollectionPlansStatus.RemoveRange(filteredStatuses);
             await dataContext.SaveChangesAsync();
         }
     }

@@ -17,7 +17,7 @@ namespace OPCUA.Admin.WinJALRATORepository
             {
                 return Task.FromResult(new User { Name = username, Id = _winJALRATODataCollection.UserID, Password = password});
             }
-            return null;
+            return Task.FromResult<User>(null);
         }
     }
 }

@@ -1,7 +1,7 @@
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using OPCUA.Admin.Model.WinJALRATO;
-using OPCUA.Admin.Model.Interfaces;
+using OPCUA.Admin.Model.Interface;
 
 namespace OPCUA.Admin.Repository.Configurations.WinJALRATOConfigurations
 {
