@@ -1,6 +1,5 @@
 using Microsoft.EntityFrameworkCore;
 using OPCUA.Admin.Service.Interface;
-using OPCUA.Admin.Repository.Interface;
 using System.Diagnostics.Metrics;
 using System.ComponentModel.Design;
 using OPCUA.Admin.Model;
@@ -139,14 +138,18 @@ public partial class CollectionPlanService: ICollectionPlanServices
     {
         var repo = new DataContext();
 
-        var chilrenFolders = await repo.CollectionPlanFolders.Where(x => x.FatherId == node.Id).ToListAsync();
+        var chilrenFolders = await repo.CollectionPlanFolders.Where(x => x.ParentId == node.Id).ToListAsync();
         foreach (var folder in chilrenFolders)
         {
             await AddChildrens(folder);
 
-            node.FoldersChilds.Add(folder);
+            node.Childrens.Add(folder);
         }
 
-        node.CollectionPlansChilds = await repo.CollectionPlans.Where(x => x.FatherId == node.Id).ToListAsync();
+        foreach (var collectionPlan in await repo.CollectionPlans.Where(x => x.ParentId == node.Id).ToListAsync())
+        {
+            collectionPlan.IsDone = (await repo.CollectionPlansStatus.FirstOrDefaultAsync(x => x.CollectionPlanId == collectionPlan.Id))?.Done;
+            node.Childrens.Add(collectionPlan);
+        }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Opc.UaFx client and the OPC UA server it talks to (neither is available here).
 // The server address names a local text file holding the address space: one node a line, two spaces
-// of indent a level, "NodeId;DisplayName", and ";DataType" on variable (tag) nodes.
+// of indent a level, "NodeId;DisplayName", and ";DataType" on variable (tag) nodes (a NodeId may be "ns=2;s=Name").
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -125,8 +125,14 @@ namespace Opc.UaFx.Client
             foreach (var line in lines.Where(l => l.Trim().Length > 0))
             {
                 var level = (line.Length - line.TrimStart(' ').Length) / 2;
-                var fields = line.Trim().Split(';');
-                var node = new OpcNodeInfo(fields[0], fields.Length > 1 ? fields[1] : fields[0], fields.Length > 2 && fields[2].Length > 0 ? fields[2] : null);
+                var fields = line.Trim().Split(';').ToList();
+                if (fields.Count > 1 && fields[0].StartsWith("ns="))
+                {
+                    // "ns=2;s=Name" holds the separator itself
+                    fields[0] += ";" + fields[1];
+                    fields.RemoveAt(1);
+                }
+                var node = new OpcNodeInfo(fields[0], fields.Count > 1 ? fields[1] : fields[0], fields.Count > 2 && fields[2].Length > 0 ? fields[2] : null);
 
                 if (level > parents.Count)
                 {

@@ -33,8 +33,8 @@ namespace OPCUA.Admin.Service
             var repo = new DataContext();
             var collectionPlan = await repo.CollectionPlansWork.Where(x => x.AgentId == collection.AgentId && x.CollectionPlanId == collection.CollectionPlanId).FirstOrDefaultAsync() ?? throw new KeyNotFoundException($"COLLECTION_PLAN_NOT_FOUND: [collectionPlanId: {collection.CollectionPlanId}]");
             var old = collectionPlan.Clone();
+            collectionPlan.Status = CollectionPlanStatusEnum.StopRequested;
             await _auditService.SaveAudit(old, collectionPlan, userName);
-            collectionPlan.Status = CollectionPlanStatusEnum.Unactived;
             await repo.SaveChangesAsync();
         }
 
@@ -43,15 +43,15 @@ namespace OPCUA.Admin.Service
             var repo = new DataContext();
             var collectionPlan = await repo.CollectionPlansWork.Where(x => x.AgentId == collection.AgentId && x.CollectionPlanId == collection.CollectionPlanId).FirstOrDefaultAsync() ?? throw new KeyNotFoundException($"COLLECTION_PLAN_NOT_FOUND: [collectionPlanId: {collection.CollectionPlanId}]");
             var old = collectionPlan.Clone();
-            await _auditService.SaveAudit(old, collectionPlan, userName);
-            collectionPlan.Status = CollectionPlanStatusEnum.WaitingStart;
+            collectionPlan.Status = CollectionPlanStatusEnum.AssignedToAgent;
             collectionPlan.Error = string.Empty;
+            await _auditService.SaveAudit(old, collectionPlan, userName);
             await repo.SaveChangesAsync();
         }
 
         public async Task StopAllCollections(Agent agent, string userName)
         {
-            foreach (var item in agent.CollectionPlansWork.Where(x => x.Status == CollectionPlanStatusEnum.Actived))
+            foreach (var item in agent.CollectionPlansWork.Where(x => x.Status == CollectionPlanStatusEnum.Running))
             {
                 await this.StopDataCollection(item, userName);
             }
