@@ -33,6 +33,11 @@ namespace DORRAZO.Configuration.Internal
 
         public static string DecryptString(string key, string cipherText)
         {
+            if (cipherText == null)
+            {
+                return null;
+            }
+
             byte[] iv = new byte[16];
             byte[] buffer = System.Convert.FromBase64String(cipherText);
 

@@ -12,7 +12,7 @@ namespace DORRAZO.Configuration
         private readonly string _appName;
         private const string _folder = "DorraZo";
         private const string _fileExt = ".ini";
-        private const string key = "YOUR-32-CHARACTER-AES-KEY-HERE!!";
+        internal const string key = "YOUR-32-CHARACTER-AES-KEY-HERE!!";
 
         private string _file
         {
