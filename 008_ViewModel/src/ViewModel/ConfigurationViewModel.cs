@@ -1,3 +1,4 @@
+using DORRAZO.Configuration.Internal;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using LauncherPro.Helper.Wpf;
@@ -290,7 +291,7 @@ namespace LauncherPro.ViewModels
 
         private async Task CreateDorraZoINIFile()
         {
-            var key = "REPLACE_WITH_32_CHARACTER_KEY_00";
+            var key = DORRAZO.Configuration.Configuration.key;
             var path =
                 $@"{Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)}\{_appSettings.Folder}\{_argumentSettings.AppName}.ini";
             var remotePath = $@"{Remote}\{_argumentSettings.AppName}.ini";
@@ -453,8 +454,8 @@ namespace LauncherPro.ViewModels
             try
             {
 
-                OpcSecurityMode securityMode = SelectedSecurityMode.Value;
-                OpcSecurityAlgorithm securityAlgorithm = SelectedSecurityAlgorithm.Value;
+                OpcSecurityMode securityMode = (OpcSecurityMode)SelectedSecurityMode.Value;
+                OpcSecurityAlgorithm securityAlgorithm = (OpcSecurityAlgorithm)SelectedSecurityAlgorithm.Value;
                 var client = new OpcClient(OpcServerAddress, new OpcSecurityPolicy(securityMode, securityAlgorithm));
 
                 if (!string.IsNullOrEmpty(OpcUser) && !string.IsNullOrEmpty(OpcPassword))
@@ -497,7 +498,7 @@ namespace LauncherPro.ViewModels
 
             if (!result.IsSuccessStatusCode)
             {
-                throw new Exception($"ApplicationServerError");
+                throw new Exception(Language.GetInstance.GetString("ApplicationServerError"));
             }
 
 

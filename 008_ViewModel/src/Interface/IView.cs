@@ -1,0 +1,8 @@
+namespace LauncherPro.Interface
+{
+    internal interface IView
+    {
+        void Activated(object state);
+        void Deactivated();
+    }
+}
