@@ -5,7 +5,7 @@ namespace OPCUA.Admin.View.Extension
         public string TargetView { get; private set; }
         public object State { get; private set; }
 
-        public NavigateMessage(string targetView, object state)
+        public NavigateMessage(string targetView, object state = null)
         {
             TargetView = targetView;
             State = state;

@@ -254,7 +254,7 @@ namespace OPCUA.Admin.View.ViewModels
                 foreach (var group in configurationsDb.GroupBy(g => g.Element)) { 
                     
                     var conditions      = new List<VariableConditionWrapper>();
-                    if (group.Key.ElementType == ElementTypeEnum.Variable) {
+                    if (group.Key.ElementType == ElementTypeEnum.V) {
                         foreach (var condition in await _collectionPlanServices.GetConditionsByVariable(group.Key.Id))
                         {
                             conditions.Add(new VariableConditionWrapper(condition));
@@ -337,7 +337,7 @@ namespace OPCUA.Admin.View.ViewModels
 
         private void AddCondition(VariableWrapper variable) => variable.AddCondition();
         private void DeleteCondition(VariableConditionWrapper condition)
-            => Configurations.Where(x => x.Element.ElementType == ElementTypeEnum.Variable)
+            => Configurations.Where(x => x.Element.ElementType == ElementTypeEnum.V)
                               .Select(x => (VariableWrapper)x.Element)
                               .First(x => x.Conditions.Contains(condition))
                               .RemoveCondition(condition);
@@ -379,7 +379,7 @@ namespace OPCUA.Admin.View.ViewModels
             {
                 IsBusy              = true;
                
-                var variables       = Configurations.Where(x => x.Element.ElementType == ElementTypeEnum.Variable)
+                var variables       = Configurations.Where(x => x.Element.ElementType == ElementTypeEnum.V)
                                                      .Select(x => (VariableWrapper)x.Element)
                                                      .Distinct()
                                                      .ToList();
@@ -479,7 +479,7 @@ namespace OPCUA.Admin.View.ViewModels
                         CollectionPlanId = SelectedItemWinJALRATO.Id,
                         AgentId = SelectedAgent.Id,
                         FullPath = SelectedItemWinJALRATO.FullPath,
-                        Status = CollectionPlanStatusEnum.NotCollected
+                        Status = CollectionPlanStatusEnum.AssignedToAgent
                     };
                     await _agentService.AddCollectiontoAgent(newCollection, CurrentUser.Name);
                     AddMessageQueue(Language.GetInstance.GetString("DataCollectionStart"));

@@ -28,6 +28,6 @@ namespace OPCUA.Admin.View.Model
 
         public bool HasOldColumn => AuditRow.Action == ActionEnum.Update || AuditRow.Action == ActionEnum.Delete;
 
-        public bool HasNewColumn => AuditRow.Action == ActionEnum.Update || AuditRow.Action == ActionEnum.Insert;
+        public bool HasNewColumn => AuditRow.Action == ActionEnum.Update || AuditRow.Action == ActionEnum.Create;
     }
 }

@@ -73,7 +73,7 @@ namespace OPCUA.Admin.View.Model
         public bool StopVisible => _collectionPlanWork.Status == CollectionPlanStatusEnum.Running;
 
         public bool PlayVisible =>
-            _collectionPlanWork.Status == CollectionPlanStatusEnum.WaitingToRun ||
+            _collectionPlanWork.Status == CollectionPlanStatusEnum.Stopped ||
             _collectionPlanWork.Status == CollectionPlanStatusEnum.Error;
 
         public string Error

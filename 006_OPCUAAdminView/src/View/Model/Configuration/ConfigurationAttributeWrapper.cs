@@ -23,7 +23,7 @@ namespace OPCUA.Admin.View.Model
                 if (!HasNode) return false;
                 if (TypeGetData == null) return true;
 
-                return TypeGetData.Value.Key == TypeGetDataEnum.Calculated && !int.TryParse(TimeToRefresh, out _);
+                return TypeGetData.Value.Key == TypeGetDataEnum.Refresh && !int.TryParse(TimeToRefresh, out _);
             }
         }
 
@@ -33,8 +33,8 @@ namespace OPCUA.Admin.View.Model
             {
                 if (!HasNode || TypeGetData == null) return false;
 
-                return TypeGetData.Value.Key == TypeGetDataEnum.Readeded ||
-                       (TypeGetData.Value.Key == TypeGetDataEnum.Calculated && int.TryParse(TimeToRefresh, out _));
+                return TypeGetData.Value.Key == TypeGetDataEnum.Suscribe ||
+                       (TypeGetData.Value.Key == TypeGetDataEnum.Refresh && int.TryParse(TimeToRefresh, out _));
             }
         }
 

@@ -36,7 +36,7 @@ namespace OPCUA.Admin.View.Model
                 if (!ConfigEnabled || !HasNode) return false;
                 if (TypeGetData == null) return true;
 
-                return TypeGetData.Value.Key == TypeGetDataEnum.Calculated && !int.TryParse(TimeToRefresh, out _);
+                return TypeGetData.Value.Key == TypeGetDataEnum.Refresh && !int.TryParse(TimeToRefresh, out _);
             }
         }
 
@@ -48,8 +48,8 @@ namespace OPCUA.Admin.View.Model
                 if (!HasNode || TypeGetData == null) return false;
 
                 return
-                    TypeGetData.Value.Key == TypeGetDataEnum.Readeded ||
-                    (TypeGetData.Value.Key == TypeGetDataEnum.Calculated &&
+                    TypeGetData.Value.Key == TypeGetDataEnum.Suscribe ||
+                    (TypeGetData.Value.Key == TypeGetDataEnum.Refresh &&
                      int.TryParse(TimeToRefresh, out _));
             }
         }

@@ -88,7 +88,7 @@ namespace OPCUA.Admin.View.Model
         public bool HasNode => NodeOpc != null;
 
         public bool SelectTypeEnabled => HasNode;
-        public bool TimeRefreshEnabled => TypeGetData?.Key == TypeGetDataEnum.Calculated;
+        public bool TimeRefreshEnabled => TypeGetData?.Key == TypeGetDataEnum.Refresh;
 
         public static ConfigurationWrapper CreateElement(ElementWrapper element, ElementConfiguration config)
         {
