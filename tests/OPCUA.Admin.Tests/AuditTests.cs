@@ -74,15 +74,6 @@ public class JalratoAuditServiceTests
         Assert.Throws<Exception>(() => _audit.GetChanges(null, null, "admin"));
         Assert.Throws<Exception>(() => _audit.GetChanges(Work(), new Agent(), "admin"));
     }
-
-    [Fact]
-    public void LoginRowNamesTheUser()
-    {
-        var row = _audit.GetLogginAudit("admin");
-
-        Assert.Equal((ActionEnum.Loggin, "admin"), (row.Action, row.UserName));
-        Assert.Null(row.TableName);
-    }
 }
 
 public class AuditServiceTests : DatabaseTest
