@@ -1,6 +1,7 @@
 // Stand-in for Material Design in XAML's DialogHost (the MaterialDesignThemes package is not served here):
 // a host with an Identifier; Show(content, identifier) shows the content over the host of that identifier
-// and completes with the parameter of CloseDialogCommand.
+// and completes with the parameter of CloseDialogCommand. While open, the host's own content is disabled
+// and keyboard focus moves into the dialog.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,6 +10,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
+using System.Windows.Threading;
 
 namespace MaterialDesignThemes.Wpf
 {
@@ -67,6 +69,8 @@ namespace MaterialDesignThemes.Wpf
             host._session = new TaskCompletionSource<object>();
             host.DialogContent = content;
             host.IsOpen = true;
+            host.Dispatcher.BeginInvoke(new Action(() => ((UIElement)host.GetTemplateChild("Overlay"))?.MoveFocus(new TraversalRequest(FocusNavigationDirection.First))), DispatcherPriority.Loaded);
+            CommandManager.InvalidateRequerySuggested();
             return host._session.Task;
         }
 
@@ -96,6 +100,7 @@ namespace MaterialDesignThemes.Wpf
             overlay.AppendChild(card);
 
             var content = new FrameworkElementFactory(typeof(ContentPresenter));
+            content.Name = "Content";
             var grid = new FrameworkElementFactory(typeof(Grid));
             grid.AppendChild(content);
             grid.AppendChild(overlay);
@@ -103,6 +108,7 @@ namespace MaterialDesignThemes.Wpf
             var template = new ControlTemplate(typeof(DialogHost)) { VisualTree = grid };
             var open = new Trigger { Property = IsOpenProperty, Value = true };
             open.Setters.Add(new Setter(VisibilityProperty, Visibility.Visible, "Overlay"));
+            open.Setters.Add(new Setter(IsEnabledProperty, false, "Content"));
             template.Triggers.Add(open);
             return template;
         }
