@@ -1,6 +1,7 @@
 using DORRAZO.Audit.Entity;
 using OPCUA.Admin.Model.Entities;
 using OPCUA.Admin.Model.Enum;
+using OPCUA.Admin.Model.WinJALRATO;
 using OPCUA.Admin.Repository;
 using OPCUA.Admin.Service;
 
@@ -30,12 +31,16 @@ public class AgentServiceTests : DatabaseTest
         AuditRows().Select(x => (x.Action, x.TableName, x.PrimaryKey)).ToArray();
 
     [Fact]
-    public async Task AgentsComeWithTheirPlans()
+    public async Task AgentsComeWithTheirNamedPlans()
     {
+        Seed(new CollectionPlan { Id = 10, Name = "Plan A" },
+             new CollectionPlan { Id = 11, Name = "Plan B" },
+             new CollectionPlan { Id = 12, Name = "Plan C" });
+
         var agents = await _service.GetAgents();
 
-        Assert.Equal([(1, new[] { 10, 11 }), (2, new[] { 12 })],
-                     agents.Select(a => (a.Id, a.CollectionPlansWork.Select(w => w.CollectionPlanId).OrderBy(x => x).ToArray())));
+        Assert.Equal([(1, new[] { "Plan A", "Plan B" }), (2, new[] { "Plan C" })],
+                     agents.Select(a => (a.Id, a.CollectionPlansWork.OrderBy(w => w.CollectionPlanId).Select(w => w.CollectionPlanName).ToArray())));
     }
 
     [Fact]

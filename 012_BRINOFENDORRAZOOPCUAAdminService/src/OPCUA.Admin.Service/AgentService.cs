@@ -23,6 +23,10 @@ namespace OPCUA.Admin.Service
             foreach (var agent in agents)
             {
                 var collectionsWork = await repo.CollectionPlansWork.Where(x => x.AgentId == agent.Id).ToListAsync();
+                foreach (var collectionWork in collectionsWork)
+                {
+                    collectionWork.CollectionPlanName = await repo.CollectionPlans.Where(x => x.Id == collectionWork.CollectionPlanId).Select(x => x.Name).FirstOrDefaultAsync();
+                }
                 agent.CollectionPlansWork = collectionsWork;
             }
 
