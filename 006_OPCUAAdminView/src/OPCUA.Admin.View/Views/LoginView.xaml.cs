@@ -16,6 +16,13 @@ namespace OPCUA.Admin.View.Views
             _vm = vm;
             InitializeComponent();
             DataContext = vm;
+            Loaded += OnLoaded;
+        }
+
+        // The view is one instance for the whole run: shown again after log-out, it starts with an empty password.
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            PasswordBox.Clear();
         }
 
         private void OnPasswordChanged(object sender, RoutedEventArgs e)
