@@ -25,12 +25,7 @@ namespace Opc.UaFx
     {
         public OpcSecurityPolicy(OpcSecurityMode mode, OpcSecurityAlgorithm algorithm)
         {
-            Mode = mode;
-            Algorithm = algorithm;
         }
-
-        public OpcSecurityMode Mode { get; }
-        public OpcSecurityAlgorithm Algorithm { get; }
     }
 
     public enum OpcAttribute
@@ -44,11 +39,9 @@ namespace Opc.UaFx
     {
         public OpcAttributeInfo(OpcAttribute attribute, object value)
         {
-            Attribute = attribute;
             Value = value;
         }
 
-        public OpcAttribute Attribute { get; }
         public object Value { get; }
     }
 

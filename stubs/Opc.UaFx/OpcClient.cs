@@ -1,6 +1,7 @@
 // Stand-in for the Opc.UaFx client and the OPC UA server it talks to (neither is available here).
 // The server address names a local text file holding the address space: one node a line, two spaces
 // of indent a level, "NodeId;DisplayName", and ";DataType" on variable (tag) nodes (a NodeId may be "ns=2;s=Name").
+// The file is read on each browse or read, so a change of the server shows on the next one.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,12 +20,7 @@ namespace Opc.UaFx.Client
     {
         public OpcClientIdentity(string userName, string password)
         {
-            UserName = userName;
-            Password = password;
         }
-
-        public string UserName { get; }
-        public string Password { get; }
     }
 
     public class OpcClientSecurity
@@ -70,33 +66,29 @@ namespace Opc.UaFx.Client
     public class OpcClient
     {
         private readonly string _serverAddress;
-        private Dictionary<string, OpcNodeInfo> _nodes;
+        private string _path;
 
         public OpcClient(string serverAddress, OpcSecurityPolicy policy)
         {
             _serverAddress = serverAddress;
-            Policy = policy;
         }
 
-        public OpcSecurityPolicy Policy { get; }
         public OpcClientSecurity Security { get; } = new OpcClientSecurity();
         public OpcClientState State { get; private set; } = OpcClientState.Created;
 
         public void Connect()
         {
-            var path = Uri.TryCreate(_serverAddress, UriKind.Absolute, out var uri) && uri.IsFile ? uri.LocalPath : _serverAddress;
-            if (!File.Exists(path))
+            _path = Uri.TryCreate(_serverAddress, UriKind.Absolute, out var uri) && uri.IsFile ? uri.LocalPath : _serverAddress;
+            if (!File.Exists(_path))
             {
                 throw new InvalidOperationException($"Connecting to '{_serverAddress}' failed: server not reachable.");
             }
 
-            _nodes = Load(File.ReadAllLines(path));
             State = OpcClientState.Connected;
         }
 
         public void Disconnect()
         {
-            _nodes = null;
             State = OpcClientState.Disconnected;
         }
 
@@ -110,7 +102,7 @@ namespace Opc.UaFx.Client
             {
                 throw new InvalidOperationException("The client is not connected.");
             }
-            if (nodeId == null || !_nodes.TryGetValue(nodeId, out var node))
+            if (nodeId == null || !Load(File.ReadAllLines(_path)).TryGetValue(nodeId, out var node))
             {
                 throw new InvalidOperationException($"BadNodeIdUnknown: '{nodeId}'.");
             }

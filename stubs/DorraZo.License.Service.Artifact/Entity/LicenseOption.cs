@@ -5,6 +5,5 @@ namespace DorraZo.License.Service.Artifact.Entity
     public class LicenseOption
     {
         public string Language { get; set; }
-        public string LicenseUrl { get; set; }
     }
 }
