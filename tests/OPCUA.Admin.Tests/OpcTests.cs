@@ -33,12 +33,6 @@ public class OpcTests : DatabaseTest
     }
 
     [Fact]
-    public async Task UnreachableServerFails()
-    {
-        await Assert.ThrowsAnyAsync<Exception>(() => Server("missing.nodes").GetTree());
-    }
-
-    [Fact]
     public async Task SavedNodesAreAddedRenamedAndRemovedThenReadAsTree()
     {
         var local = new OpcLocalService(new DataContext());

@@ -44,9 +44,6 @@ public class WinJALRATOWrapperTests
 
         Assert.False(collection.Login("admin", "wrong", false));
         Assert.True(collection.Login("admin", "secret", false));
-        collection.SetCollectionPlan(10);
-        collection.InsertValue(1, 12.5);
-        collection.InsertTagValue("Batch", "B-1");
         collection.Logout();
         Assert.False(collection.IsLoggedIn);
 

@@ -1,7 +1,7 @@
 namespace DORRAZO.Configuration.Internal
 {
     /// <summary>
-    /// Values read from the DorraZo ini file.
+    /// Valores leídos del archivo ini de DorraZo.
     /// </summary>
     internal class AppConfiguration
     {
