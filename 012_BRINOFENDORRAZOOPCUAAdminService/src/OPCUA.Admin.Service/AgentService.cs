@@ -20,12 +20,13 @@ namespace OPCUA.Admin.Service
         {
             var repo = new DataContext();
             var agents = await repo.Agents.ToListAsync();
+            var planNames = await repo.CollectionPlans.Where(cp => repo.CollectionPlansWork.Any(w => w.CollectionPlanId == cp.Id)).ToDictionaryAsync(cp => cp.Id, cp => cp.Name);
             foreach (var agent in agents)
             {
                 var collectionsWork = await repo.CollectionPlansWork.Where(x => x.AgentId == agent.Id).ToListAsync();
                 foreach (var collectionWork in collectionsWork)
                 {
-                    collectionWork.CollectionPlanName = await repo.CollectionPlans.Where(x => x.Id == collectionWork.CollectionPlanId).Select(x => x.Name).FirstOrDefaultAsync();
+                    collectionWork.CollectionPlanName = planNames.GetValueOrDefault(collectionWork.CollectionPlanId);
                 }
                 agent.CollectionPlansWork = collectionsWork;
             }
