@@ -20,10 +20,11 @@ public class WinJALRATOWrapperTests
         Assert.Equal(partId, part.Update(partId, "Shaft 2"));
         part.Logout();
         Assert.False(part.IsLoggedIn);
+        Assert.True(part.Login("admin", "secret"));
     }
 
     [Fact]
-    public void CollectionPlanIsCreatedOnlyAfterLogin()
+    public void CollectionPlanIsCreatedOnlyAfterLoginAndLogsInAgainAfterLogout()
     {
         var plan = new WinJALRATOCollectionPlan();
 
@@ -34,7 +35,8 @@ public class WinJALRATOWrapperTests
         Assert.True(planId > 0);
         Assert.Equal(planId, plan.Update(planId, "Plan A2"));
         plan.Logout();
-        Assert.False(plan.Login("operator", "op", false));
+        Assert.False(plan.IsLoggedIn);
+        Assert.True(plan.Login("operator", "op", false));
     }
 
     [Fact]

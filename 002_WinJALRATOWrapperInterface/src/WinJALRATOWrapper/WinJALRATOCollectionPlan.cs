@@ -43,7 +43,7 @@ namespace DorraZo.WinJALRATOWrapper
         {
             if (!CheckInstance())
             {
-                return false;
+                _app = new WinJALRATO.CollectionPlanAuto();
             }
 
             while (!ReadyForLogin); //wait...

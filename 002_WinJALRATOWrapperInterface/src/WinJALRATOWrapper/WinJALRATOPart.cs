@@ -66,7 +66,7 @@ namespace DorraZo.WinJALRATOWrapper
 
         public bool Login(string user, string password)
         {
-            if (!CheckInstance()) return false;
+            if (!CheckInstance()) _app = new WinJALRATO.PartAuto();
             while (!ReadyForLogin) ; //wait...
             UserName = user;
             Password = password;
