@@ -304,7 +304,10 @@ namespace LauncherPro.ViewModels
             Directory.CreateDirectory(Path.GetDirectoryName(path) ?? throw new InvalidOperationException());
 
             await WriteToFile(path, key);
-            await WriteToFile(remotePath, key);
+            if (!string.IsNullOrEmpty(Remote))
+            {
+                await WriteToFile(remotePath, key);
+            }
         }
 
         private async void FinishConfiguration()
@@ -476,6 +479,11 @@ namespace LauncherPro.ViewModels
 
         private void ValidRemote()
         {
+            if (!_argumentSettings.ConfigSQL && string.IsNullOrEmpty(Remote))
+            {
+                return;
+            }
+
             if (!Directory.Exists(Remote))
             {
                 throw new Exception(Language.GetInstance.GetString("FailToFindWinJALRATORemote"));

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows;
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
@@ -118,7 +119,7 @@ namespace RenneZo.ViewModels
 
                 while (!token.IsCancellationRequested)
                 {
-                    RefreshData();
+                    Application.Current?.Dispatcher?.Invoke(RefreshData);
 
                     if (token.IsCancellationRequested)
                     {
@@ -146,6 +147,7 @@ namespace RenneZo.ViewModels
             }
             catch (Exception)
             {
+                _updateTaskCancellationTokenSource?.Cancel();
                 await ShowMessage(Resources.Resource.ErrorGetStations, Resources.Resource.Error);
             }
         }

@@ -175,15 +175,25 @@ namespace OPCUA.Admin.View.ViewModels
         public async void Activated(object state)
         {
             IsBusy = true;
-           
-            await LoadWinJALRATOTree();
-            await _findAndRemoveDeletedCollectionPlans.Execute();
-            await CheckOpcTree();
+            try
+            {
+                await LoadWinJALRATOTree();
+                await _findAndRemoveDeletedCollectionPlans.Execute();
+                await CheckOpcTree();
 
-            TypesGetData = EnumUtility.ToDictionaryLocalized<TypeGetDataEnum>();
-            ConditionTypes = EnumUtility.ToDictionaryLocalized<ConditionTypeEnum>();
-            
-            IsBusy = false;
+                TypesGetData = EnumUtility.ToDictionaryLocalized<TypeGetDataEnum>();
+                ConditionTypes = EnumUtility.ToDictionaryLocalized<ConditionTypeEnum>();
+            }
+            catch (Exception ex)
+            {
+                var error = Language.GetInstance.GetString("ErrorRetryMessage");
+                await ShowNotification(error, Language.GetInstance.GetString("Error"));
+                _logger.LogError(ex, error);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
 
@@ -218,7 +228,16 @@ namespace OPCUA.Admin.View.ViewModels
             var result = await ShowAskYesNo(Language.GetInstance.GetString("QstUpdateOpcNodes"), Language.GetInstance.GetString("UpdateOpcNodes"));
 
             if (result is bool b && b) {
-                await OpenRefreshNode();
+                try
+                {
+                    await OpenRefreshNode();
+                }
+                catch (Exception ex)
+                {
+                    var error = Language.GetInstance.GetString("ErrorRetryMessage");
+                    await ShowNotification(error, Language.GetInstance.GetString("Error"));
+                    _logger.LogError(ex, error);
+                }
             }
         }
         private async Task OpenRefreshNode() {
@@ -235,50 +254,61 @@ namespace OPCUA.Admin.View.ViewModels
 
             IsBusy = true;
 
-            if (_selectedItemWinJALRATO is CollectionPlanTree collection) {
+            try
+            {
+                if (_selectedItemWinJALRATO is CollectionPlanTree collection) {
 
-                var agents              = await _agentService.GetAgents();
-                Agents                  = new ObservableCollection<Agent>(agents);
+                    var agents              = await _agentService.GetAgents();
+                    Agents                  = new ObservableCollection<Agent>(agents);
 
-                _collectionPlanWork     = await _agentService.GetCollectionWithAgent(collection.Id);
+                    _collectionPlanWork     = await _agentService.GetCollectionWithAgent(collection.Id);
 
-                if (_collectionPlanWork != null && _agents.Any()) { 
-                    SelectedAgent       = _agents.FirstOrDefault(x => x.Id == _collectionPlanWork.AgentId);
-                }
+                    if (_collectionPlanWork != null && _agents.Any()) { 
+                        SelectedAgent       = _agents.FirstOrDefault(x => x.Id == _collectionPlanWork.AgentId);
+                    }
 
-                CollectionPlanDone      = collection.IsDone??false;
+                    CollectionPlanDone      = collection.IsDone??false;
 
-                var configurationsDb    = await _collectionPlanServices.GetElementsConfigurations(collection.Id);
-                var wrappers            = new List<ConfigurationWrapper>();
+                    var configurationsDb    = await _collectionPlanServices.GetElementsConfigurations(collection.Id);
+                    var wrappers            = new List<ConfigurationWrapper>();
 
-                foreach (var group in configurationsDb.GroupBy(g => g.Element)) { 
+                    foreach (var group in configurationsDb.GroupBy(g => g.Element)) { 
                     
-                    var conditions      = new List<VariableConditionWrapper>();
-                    if (group.Key.ElementType == ElementTypeEnum.V) {
-                        foreach (var condition in await _collectionPlanServices.GetConditionsByVariable(group.Key.Id))
-                        {
-                            conditions.Add(new VariableConditionWrapper(condition));
+                        var conditions      = new List<VariableConditionWrapper>();
+                        if (group.Key.ElementType == ElementTypeEnum.V) {
+                            foreach (var condition in await _collectionPlanServices.GetConditionsByVariable(group.Key.Id))
+                            {
+                                conditions.Add(new VariableConditionWrapper(condition));
+                            }
+                        }
+                        var elementWrapper  = ElementWrapper.CreateItem(group.Key, conditions);
+                    
+
+                        foreach (var config in group) {
+                        
+                            wrappers.Add(ConfigurationWrapper.CreateElement(elementWrapper, config));
                         }
                     }
-                    var elementWrapper  = ElementWrapper.CreateItem(group.Key, conditions);
-                    
 
-                    foreach (var config in group) {
-                        
-                        wrappers.Add(ConfigurationWrapper.CreateElement(elementWrapper, config));
-                    }
+                    Configurations          = new(wrappers);
+
+                    SelectedCollectionPlanName = _selectedItemWinJALRATO.Name;
                 }
-
-                Configurations          = new(wrappers);
-
-                SelectedCollectionPlanName = _selectedItemWinJALRATO.Name;
+                else { 
+                    CleanCollectionPlanData();
+                    SelectedCollectionPlanName = string.Empty;
+                }
             }
-            else { 
-                CleanCollectionPlanData();
-                SelectedCollectionPlanName = string.Empty;
+            catch (Exception ex)
+            {
+                var error = Language.GetInstance.GetString("ErrorRetryMessage");
+                await ShowNotification(error, Language.GetInstance.GetString("Error"));
+                _logger.LogError(ex, error);
             }
-
-            IsBusy = false;
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         private void SetSelected(TreeItemWinJALRATO item) {

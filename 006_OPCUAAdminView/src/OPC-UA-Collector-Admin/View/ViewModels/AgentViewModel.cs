@@ -208,7 +208,16 @@ namespace OPCUA.Admin.View.ViewModels
         {
             IsBusy = true;
             Agents = new ObservableCollection<AgentWrapper>();
-            await LoadData();
+            try
+            {
+                await LoadData();
+            }
+            catch (Exception e)
+            {
+                var msg = Language.GetInstance.GetString("ErrorRetryMessage");
+                await ShowNotification(msg, Language.GetInstance.GetString("Error"));
+                _logger.LogError(e, msg);
+            }
             EnableRefresh();
             IsBusy = false;
         }
@@ -250,7 +259,14 @@ namespace OPCUA.Admin.View.ViewModels
 
         private async void RefreshData()
         {
-            await LoadData();
+            try
+            {
+                await LoadData();
+            }
+            catch (Exception e)
+            {
+                _logger.LogError(e, Language.GetInstance.GetString("ErrorRetryMessage"));
+            }
         }
 
         private async Task LoadData()
@@ -344,14 +360,26 @@ namespace OPCUA.Admin.View.ViewModels
 
         private async void AddCollection(AgentWrapper agent)
         {
-            IsBusy = true;
-            _selectedAgent = agent;
-            _allCollections = await _collectionPlanServices.GetCollectionPlansReady();
-            CollectionPlans = new ObservableCollection<CollectionPlanWork>(_allCollections);
-            _selectedCollectionPlan = null;
-            FocusSearchCollection?.Invoke();
-            DrawerOpen = true;
-            IsBusy = false;
+            try
+            {
+                IsBusy = true;
+                _selectedAgent = agent;
+                _allCollections = await _collectionPlanServices.GetCollectionPlansReady();
+                CollectionPlans = new ObservableCollection<CollectionPlanWork>(_allCollections);
+                _selectedCollectionPlan = null;
+                FocusSearchCollection?.Invoke();
+                DrawerOpen = true;
+            }
+            catch (Exception e)
+            {
+                var msg = Language.GetInstance.GetString("ErrorRetryMessage");
+                await ShowNotification(msg, Language.GetInstance.GetString("Error"));
+                _logger.LogError(e, msg);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
         
         private async void StopCollection(CollectionPlanWorkWrapper collection)

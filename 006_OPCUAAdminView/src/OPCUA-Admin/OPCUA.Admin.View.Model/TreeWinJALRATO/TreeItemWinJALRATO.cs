@@ -147,7 +147,7 @@ namespace OPCUA.Admin.View.Model.TreeWinJALRATO
 
         protected void AddParent(TreeItemWinJALRATO parent)
         {
-            _parent = parent;
+            _parent ??= parent;
         }
     }
 }

@@ -102,7 +102,7 @@ namespace OPCUA.Admin.View.Model.Tree
 
         protected void AddParent(TreeItem parent)
         {
-            _parent = parent;
+            _parent ??= parent;
         }
     }
 }
