@@ -62,11 +62,11 @@ namespace OPCUA.Admin.Repository
             {
 
 
-                var Configuration = new ConfigurationBuilder().SetBasePath(Directory.GetCurrentDirectory())
+                var configuration = new ConfigurationBuilder().SetBasePath(Directory.GetCurrentDirectory())
                     .AddJsonFile("appsettings.json", optional: false, reloadOnChange: false)
                     .Build();
 
-                optionsBuilder.UseSqlServer(Configuration.GetConnectionString("WinJALRATOEntities"));
+                optionsBuilder.UseSqlServer(configuration.GetConnectionString("WinJALRATOEntities"));
             }
         }
     }

@@ -109,8 +109,7 @@ namespace OPCUA.Admin.Service
             var plan = await repo.CollectionPlansWork.Where(x => x.CollectionPlanId == collectionPlanId).FirstOrDefaultAsync();
             if (plan != null)
             {
-                var agent = await repo.Agents.Where(x => x.Id == plan.AgentId).FirstOrDefaultAsync();
-                plan.Agent = agent;
+                plan.Agent = await repo.Agents.Where(x => x.Id == plan.AgentId).FirstOrDefaultAsync();
             }
             return plan;
         }

@@ -96,7 +96,7 @@ public partial class CollectionPlanService: ICollectionPlanServices
 
         var repo = new DataContext();
 
-        var collectionPlans = await repo.CollectionPlansStatus.Join(repo.CollectionPlans, cpd => cpd.CollectionPlanId, cp => cp.Id, (cpd, cp) => new { cpd, cp })
+        return await repo.CollectionPlansStatus.Join(repo.CollectionPlans, cpd => cpd.CollectionPlanId, cp => cp.Id, (cpd, cp) => new { cpd, cp })
             .Where(x => x.cpd.Done &&
             (!repo.CollectionPlansWork.Any(a => a.CollectionPlanId == x.cpd.CollectionPlanId)
              || repo.CollectionPlansWork.Any(a => a.CollectionPlanId == x.cpd.CollectionPlanId && a.Reset.HasValue && !a.Reset.Value)))
@@ -105,9 +105,6 @@ public partial class CollectionPlanService: ICollectionPlanServices
                 CollectionPlanId = x.cpd.CollectionPlanId,
                 CollectionPlanName = x.cp.Name
             }).ToListAsync();
-
-
-        return collectionPlans;
 
 
     }

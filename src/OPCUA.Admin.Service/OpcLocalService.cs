@@ -2,6 +2,7 @@ namespace OPCUA.Admin.Service;
 
 using Microsoft.EntityFrameworkCore;
 using OPCUA.Admin.Model.Entities;
+using OPCUA.Admin.Model.Enum;
 using OPCUA.Admin.Model.Interface;
 using OPCUA.Admin.Model.Opc;
 using OPCUA.Admin.Repository;
@@ -104,7 +105,7 @@ public class OpcLocalService : IOpcLocalService
         }
 
         ITreeOpc treeOpc = new TagOpc();
-        if (node.NodetypeOpc == 0)
+        if (node.NodetypeOpc == NodeOpcTypeEnum.Folder)
         {
             treeOpc = new FolderOpc();
         }

@@ -62,10 +62,10 @@ namespace OPCUA.Admin.Service
         {
             if (_client == null)
             {
-                OpcSecurityMode _mode = (OpcSecurityMode)_options.SecurityMode;
-                OpcSecurityAlgorithm _algorithm = (OpcSecurityAlgorithm)_options.SecurityAlgorithm;
+                OpcSecurityMode mode = (OpcSecurityMode)_options.SecurityMode;
+                OpcSecurityAlgorithm algorithm = (OpcSecurityAlgorithm)_options.SecurityAlgorithm;
 
-                _client = new OpcClient(_options.Url, new OpcSecurityPolicy(_mode, _algorithm));
+                _client = new OpcClient(_options.Url, new OpcSecurityPolicy(mode, algorithm));
 
                 if (!string.IsNullOrEmpty(_options.User) && !string.IsNullOrEmpty(_options.Password))
                 {

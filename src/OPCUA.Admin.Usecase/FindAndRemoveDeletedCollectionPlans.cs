@@ -17,15 +17,15 @@ namespace OPCUA.Admin.Usecase
             if (dbCollectionPlanStatus == null || dbCollectionPlanStatus.Count == 0)
                 return;
 
-            var dbCollectionPlanWork = await dataContext.CollectionPlans.ToListAsync();
+            var dbCollectionPlans = await dataContext.CollectionPlans.ToListAsync();
 
             var filteredStatuses = new List<CollectionPlanStatus>();
 
             foreach (var status in dbCollectionPlanStatus)
             {
-                var correctWork = dbCollectionPlanWork.Find(w => status.CollectionPlanId == w.Id);
+                var collectionPlan = dbCollectionPlans.Find(w => status.CollectionPlanId == w.Id);
 
-                if (correctWork == null)
+                if (collectionPlan == null)
                     filteredStatuses.Add(status);
             }
 

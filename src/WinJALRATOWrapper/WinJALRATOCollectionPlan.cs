@@ -74,10 +74,9 @@ namespace DorraZo.WinJALRATOWrapper
         {
             if (!CheckInstance()) return;
 
-            var planId = collectionPlanId;
             foreach (var charId in variableIds)
             {
-                _app.CreateCollectionPlanStep(planId);
+                _app.CreateCollectionPlanStep(collectionPlanId);
                 _app.CharID = charId;
                 _app.CharType = "V";
             }
@@ -87,8 +86,7 @@ namespace DorraZo.WinJALRATOWrapper
         {
             if (!CheckInstance()) return;
 
-            var planId = collectionPlanId;
-            _app.CreateCollectionPlanStep(planId);
+            _app.CreateCollectionPlanStep(collectionPlanId);
             _app.CharID = charId;
             _app.CharType = charType;
             _app.StepNumber = stepNumber; 

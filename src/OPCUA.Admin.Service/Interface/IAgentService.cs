@@ -12,6 +12,6 @@ namespace OPCUA.Admin.Service.Interface
         Task<CollectionPlanWork> GetCollectionWithAgent(int collectionPlanId);
         Task ResetCollection(CollectionPlanWork collectionWork, string userName);
         Task ChangeAgentCollection(CollectionPlanWork collectionPlanWork, string userName);
-        Task PlayDataCollection(CollectionPlanWork collection, string name);
+        Task PlayDataCollection(CollectionPlanWork collection, string userName);
     }
 }

@@ -11,7 +11,7 @@ namespace OPCUA.Admin.Service.Interface
         Task<List<ElementConfiguration>> GetElementsConfigurations(int collectionPlanId);
         Task SaveConfiguration(ConfigurationCollectionPlan config, string userName);
         Task<List<CollectionPlanWork>> GetCollectionPlansReady();
-        Task<List<VariableCondition>> GetConditionsByVariable(int elementId);
+        Task<List<VariableCondition>> GetConditionsByVariable(int variableId);
         Task SaveVariableConditions(Variable variable, List<VariableCondition> conditions);
     }
 }
