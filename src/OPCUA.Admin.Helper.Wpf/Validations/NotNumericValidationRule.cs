@@ -10,7 +10,7 @@ namespace OPCUA.Admin.Helper.Wpf.Validations
 
             if (value != null && !string.IsNullOrWhiteSpace((value.ToString())))
             {
-                if (!int.TryParse(value.ToString(), out int port))
+                if (!int.TryParse(value.ToString(), out _))
                     return new ValidationResult(false, Helper.Wpf.Language.GetInstance.GetString("NotNumber"));
             }
 

@@ -10,7 +10,7 @@ namespace OPCUA.Admin.View.Model
 {
     public class VariableConditionWrapper : ViewModelBase, IConfigurableWrapper
     {
-        private KeyValuePair<ConditionTypeEnum, string>? _typeGetData;
+        private KeyValuePair<ConditionTypeEnum, string>? _conditionType;
         
         private TagOpc _tagchannel;
 
@@ -28,10 +28,10 @@ namespace OPCUA.Admin.View.Model
 
         public KeyValuePair<ConditionTypeEnum,string>? ConditionType
         {
-            get => _typeGetData;
+            get => _conditionType;
             set
             {
-                _typeGetData = value;
+                _conditionType = value;
                 RaisePropertyChanged(nameof(ConditionType));
             }
         }

@@ -188,7 +188,7 @@ namespace OPCUA.Admin.View.ViewModels
         {
             get
             {
-                return _showErrorCommand ??= new RelayCommand<CollectionPlanWorkWrapper>(ShowCollection);
+                return _showErrorCommand ??= new RelayCommand<CollectionPlanWorkWrapper>(ShowCollectionError);
             }
         }
 
@@ -488,7 +488,7 @@ namespace OPCUA.Admin.View.ViewModels
             CollectionPlans = new ObservableCollection<CollectionPlanWork>(_allCollections);
         }
 
-        private async void ShowCollection(CollectionPlanWorkWrapper collection)
+        private async void ShowCollectionError(CollectionPlanWorkWrapper collection)
         {
             await ShowNotification(collection.Error, Language.GetInstance.GetString("Information"));
         }

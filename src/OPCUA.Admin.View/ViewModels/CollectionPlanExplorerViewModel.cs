@@ -41,7 +41,7 @@ namespace OPCUA.Admin.View.ViewModels
         private TreeItemWinJALRATO _selectedItemWinJALRATO;
         private string _selectedCollectionPlanName;
         private ObservableCollection<ConfigurationWrapper> _configrations;
-        private IConfigurableWrapper _selectedTagOpc;
+        private IConfigurableWrapper _selectedConfigurable;
         private TreeItem _opcTree;
         private ObservableCollection<TreeItem> _treeItemsOpc;
         private TreeItem _selectedItemTreeOpc;
@@ -62,7 +62,7 @@ namespace OPCUA.Admin.View.ViewModels
         private ICommand _addConditionCommand;
         private ICommand _deleteConditionCommand;
         private ICommand _closeDrawerCommand;
-        private ICommand _treeOpcClickComman;
+        private ICommand _treeOpcClickCommand;
 
         public string SearchCollectionPlan
         {
@@ -123,7 +123,7 @@ namespace OPCUA.Admin.View.ViewModels
         }
         public string SelectedCollectionPlanName { get => _selectedCollectionPlanName; set { _selectedCollectionPlanName = value; RaisePropertyChanged("SelectedCollectionPlanName"); } }
         public ObservableCollection<ConfigurationWrapper> Configurations { get => _configrations; set { _configrations = value; RaisePropertyChanged("Configurations"); } }
-        public IConfigurableWrapper SelectedConfigurable { get => _selectedTagOpc; set { _selectedTagOpc = value; RaisePropertyChanged("SelectedConfigurable"); } }
+        public IConfigurableWrapper SelectedConfigurable { get => _selectedConfigurable; set { _selectedConfigurable = value; RaisePropertyChanged("SelectedConfigurable"); } }
         public TreeItemWinJALRATO Root
         {
             get => _root;
@@ -155,7 +155,7 @@ namespace OPCUA.Admin.View.ViewModels
         public ICommand AddConditionCommand => _addConditionCommand ?? (_addConditionCommand = new RelayCommand<VariableWrapper>(AddCondition));
         public ICommand DeleteConditionCommand => _deleteConditionCommand ?? (_deleteConditionCommand = new RelayCommand<VariableConditionWrapper>(DeleteCondition));
         public ICommand CloseDrawerCommand => _closeDrawerCommand ?? (_closeDrawerCommand = new RelayCommand(CloseDrawer));
-        public ICommand TreeOpcClickCommand => _treeOpcClickComman ?? (_treeOpcClickComman = new RelayCommand<TreeItem>(SetSelectedOpcTag));
+        public ICommand TreeOpcClickCommand => _treeOpcClickCommand ?? (_treeOpcClickCommand = new RelayCommand<TreeItem>(SetSelectedOpcTag));
 
         public CollectionPlanExplorerViewModel( 
                                                 ILogger<CollectionPlanExplorerViewModel> logger,
@@ -241,9 +241,9 @@ namespace OPCUA.Admin.View.ViewModels
             }
         }
         private async Task OpenRefreshNode() {
-            var contentVM = App.ServiceProvider.GetService<RefreshOpcNodeView>();
+            var refreshView = App.ServiceProvider.GetService<RefreshOpcNodeView>();
             
-            await ShowUserControl(contentVM);
+            await ShowUserControl(refreshView);
 
             _opcTree = await LoadOpcNodes();
         }
@@ -459,21 +459,21 @@ namespace OPCUA.Admin.View.ViewModels
 
                 foreach (var variable in variables)
                 {
-                    var x = new Variable
+                    var variableToSave = new Variable
                     {
                         Id = variable.Id,
                         Name = variable.Name
                     };
-                    var y = variable.ConditionsEnabled ?
+                    var conditions = variable.ConditionsEnabled ?
                         variable.Conditions.Select(
-                        x => new VariableCondition()
+                        condition => new VariableCondition()
                         {
-                            TagChannel      = x.TagChannel,
-                            ConditionType   = x.ConditionType.Value.Key,
-                            ChannelValue    = x.ChannelValue
+                            TagChannel      = condition.TagChannel,
+                            ConditionType   = condition.ConditionType.Value.Key,
+                            ChannelValue    = condition.ChannelValue
                         }).ToList() :
                         [];
-                    await _collectionPlanServices.SaveVariableConditions(x, y);
+                    await _collectionPlanServices.SaveVariableConditions(variableToSave, conditions);
                 }
 
                 AddMessageQueue(Language.GetInstance.GetString("ConfigSaved"));

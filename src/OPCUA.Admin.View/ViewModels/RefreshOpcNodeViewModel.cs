@@ -18,7 +18,7 @@ namespace OPCUA.Admin.View.ViewModels
         private readonly ILogger<RefreshOpcNodeViewModel> _logger;
         private bool _inProgress;
         private bool _hasError;
-        private ICommand _retryCoomand;
+        private ICommand _retryCommand;
         private List<string> _messageLog = new List<string>();
 
         public bool InProgress { 
@@ -57,7 +57,7 @@ namespace OPCUA.Admin.View.ViewModels
 
         public string ButtonText => _inProgress == false ? Language.GetInstance.GetString("Close") : Language.GetInstance.GetString("Loading");
 
-        public ICommand RetrCommand => _retryCoomand ?? (_retryCoomand = new RelayCommand(Start));
+        public ICommand RetryCommand => _retryCommand ?? (_retryCommand = new RelayCommand(Start));
 
         public RefreshOpcNodeViewModel(
             IOpcLocalService opcLocalService,

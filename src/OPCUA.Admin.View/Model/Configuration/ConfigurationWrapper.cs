@@ -94,7 +94,7 @@ namespace OPCUA.Admin.View.Model
         {
             return element switch
             {
-                VariableWrapper elementWrapper => new ConfigurationVariableWrapper(elementWrapper, config),
+                VariableWrapper variableWrapper => new ConfigurationVariableWrapper(variableWrapper, config),
                 AttributeWrapper attributeWrapper => new ConfigurationAttributeWrapper(attributeWrapper, config),
                 TagWrapper tagWrapper => new ConfigurationTagWrapper(tagWrapper, config),
                 _ => throw new ArgumentOutOfRangeException(nameof(element))

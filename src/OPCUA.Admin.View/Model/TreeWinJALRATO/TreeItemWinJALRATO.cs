@@ -130,16 +130,16 @@ namespace OPCUA.Admin.View.Model.TreeWinJALRATO
             if (Name.ToLowerInvariant().Contains(txtName.ToLowerInvariant()))
                 return CreateItem(this, Childrens);
 
-            var listRet = new List<TreeItemWinJALRATO>();
-            foreach (var itemChildrens in Childrens)
+            var filteredChildrens = new List<TreeItemWinJALRATO>();
+            foreach (var children in Childrens)
             {
-                var searchByName = itemChildrens.SearchByName(txtName);
-                if (searchByName != null)
-                    listRet.Add(searchByName);
+                var filteredChildren = children.SearchByName(txtName);
+                if (filteredChildren != null)
+                    filteredChildrens.Add(filteredChildren);
             }
 
-            if (listRet.Any())
-                return CreateItem(this, listRet);
+            if (filteredChildrens.Any())
+                return CreateItem(this, filteredChildrens);
 
             return null;
 
