@@ -30,7 +30,7 @@ namespace DORRAZO.Configuration
             }
         }
         
-        private readonly string _winspcroute = "\\DQS\\WinJALRATO\\WinJALRATO.ini";
+        private readonly string _winJALRATORoute = "\\DQS\\WinJALRATO\\WinJALRATO.ini";
 
         private const string _versionFile = "version.txt";
 
@@ -59,7 +59,7 @@ namespace DORRAZO.Configuration
             {
                 return settings;
             }
-            return CheckOnServer(); // Verifica si existe el WINSPC.ini en el equipo del servidor
+            return CheckOnServer(); // Verifica si existe el WinJALRATO.ini en el equipo del servidor
         }
 
         /// <summary>
@@ -95,12 +95,12 @@ namespace DORRAZO.Configuration
         /// <returns>Setting si existe el archivo de WinJALRATO.ini en el enviroment path del server</returns>
         private Settings CheckOnServer()
         {
-            string winspcEnvironmentpath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + _winspcroute;
-            if (!File.Exists(winspcEnvironmentpath))
+            string winJALRATOEnvironmentPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + _winJALRATORoute;
+            if (!File.Exists(winJALRATOEnvironmentPath))
             {
                 return OpenFile();
             }
-            return GetDataFormWinJALRATO(winspcEnvironmentpath);
+            return GetDataFormWinJALRATO(winJALRATOEnvironmentPath);
         }
 
         /// <summary>
@@ -167,7 +167,7 @@ namespace DORRAZO.Configuration
                 OpcInitialNode = Get(file, "OpcInitialNode"),
                 OpcPassword = AesOperation.DecryptString(key, Get(file, "OpcPass")),
                 OpcUser = Get(file, "OpcUser"),
-                SecurityAlgorithm = int.TryParse(Get(file, "SecurityAlgorithm"), out int security2) ? security2 : 0,
+                SecurityAlgorithm = int.TryParse(Get(file, "SecurityAlgorithm"), out int securityAlgorithm) ? securityAlgorithm : 0,
                 SecurityMode = int.TryParse(Get(file, "SecurityMode"), out int securityMode) ? securityMode : 0
             };
             

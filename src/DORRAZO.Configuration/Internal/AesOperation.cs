@@ -47,8 +47,8 @@ namespace DORRAZO.Configuration.Internal
             ICryptoTransform decryptor = aes.CreateDecryptor(aes.Key, aes.IV);
 
             using MemoryStream memoryStream = new MemoryStream(buffer);
-            using CryptoStream cryptoStream = new CryptoStream((Stream)memoryStream, decryptor, CryptoStreamMode.Read);
-            using StreamReader streamReader = new StreamReader((Stream)cryptoStream);
+            using CryptoStream cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read);
+            using StreamReader streamReader = new StreamReader(cryptoStream);
             return streamReader.ReadToEnd();
         }
     }

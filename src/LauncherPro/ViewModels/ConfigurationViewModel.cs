@@ -254,15 +254,15 @@ namespace LauncherPro.ViewModels
         private ICommand _testOpcConnectionCommand;
 
 
-        public ConfigurationViewModel(IOptions<AppSettings> appSettings, IOptions<ArgumentSettings> tSettings)
+        public ConfigurationViewModel(IOptions<AppSettings> appSettings, IOptions<ArgumentSettings> argumentSettings)
         {
             _appSettings = appSettings.Value;
-            ArgumentSettings = tSettings.Value;
+            ArgumentSettings = argumentSettings.Value;
         }
 
         public void Activated(object state)
         {
-            LoadWinSPCINIFile();
+            LoadWinJALRATOINIFile();
             GetSettings();
         }
 
@@ -358,7 +358,7 @@ namespace LauncherPro.ViewModels
             }
         }
 
-        private void LoadWinSPCINIFile(string path = @"C:\ProgramData\BRABENO\WinJALRATO\WinJALRATO.ini")
+        private void LoadWinJALRATOINIFile(string path = @"C:\ProgramData\BRABENO\WinJALRATO\WinJALRATO.ini")
         {
             if (!File.Exists(path))
             {
@@ -384,7 +384,7 @@ namespace LauncherPro.ViewModels
 
             if (response == true)
             {
-                LoadWinSPCINIFile(fileDialog.FileName);
+                LoadWinJALRATOINIFile(fileDialog.FileName);
             }
         }
 
