@@ -18,7 +18,7 @@ namespace OPCUA.Admin.Service
         }
         public async Task<List<Agent>> GetAgents()
         {
-            var repo = new DataContext();
+            using var repo = new DataContext();
             var agents = await repo.Agents.ToListAsync();
             var planNames = await repo.CollectionPlans.Where(cp => repo.CollectionPlansWork.Any(w => w.CollectionPlanId == cp.Id)).ToDictionaryAsync(cp => cp.Id, cp => cp.Name);
             foreach (var agent in agents)
@@ -35,7 +35,7 @@ namespace OPCUA.Admin.Service
         }
         public async Task StopDataCollection(CollectionPlanWork collection, string userName)
         {
-            var repo = new DataContext();
+            using var repo = new DataContext();
             var collectionPlan = await repo.CollectionPlansWork.Where(x => x.AgentId == collection.AgentId && x.CollectionPlanId == collection.CollectionPlanId).FirstOrDefaultAsync() ?? throw new KeyNotFoundException($"COLLECTION_PLAN_NOT_FOUND: [collectionPlanId: {collection.CollectionPlanId}]");
             var old = collectionPlan.Clone();
             collectionPlan.Status = CollectionPlanStatusEnum.StopRequested;
@@ -45,7 +45,7 @@ namespace OPCUA.Admin.Service
 
         public async Task PlayDataCollection(CollectionPlanWork collection, string userName)
         {
-            var repo = new DataContext();
+            using var repo = new DataContext();
             var collectionPlan = await repo.CollectionPlansWork.Where(x => x.AgentId == collection.AgentId && x.CollectionPlanId == collection.CollectionPlanId).FirstOrDefaultAsync() ?? throw new KeyNotFoundException($"COLLECTION_PLAN_NOT_FOUND: [collectionPlanId: {collection.CollectionPlanId}]");
             var old = collectionPlan.Clone();
             collectionPlan.Status = CollectionPlanStatusEnum.AssignedToAgent;
@@ -64,7 +64,7 @@ namespace OPCUA.Admin.Service
 
         public async Task ResetAgent(Agent agent, string userName)
         {
-            var repo = new DataContext();
+            using var repo = new DataContext();
             await this.StopAllCollections(agent, userName);
             var entity = await repo.Agents.Where(x => x.Id == agent.Id).FirstOrDefaultAsync();
             if(entity is null) { return; }
@@ -76,7 +76,7 @@ namespace OPCUA.Admin.Service
 
         public async Task AddCollectiontoAgent(CollectionPlanWork collection, string userName)
         {
-            var repo = new DataContext();
+            using var repo = new DataContext();
             var collectionWork = await repo.CollectionPlansWork.Where(x => x.CollectionPlanId == collection.CollectionPlanId).FirstOrDefaultAsync();
             object old = collectionWork?.Clone();
 
@@ -105,7 +105,7 @@ namespace OPCUA.Admin.Service
 
         public async Task<CollectionPlanWork> GetCollectionWithAgent(int collectionPlanId)
         {
-            var repo = new DataContext();
+            using var repo = new DataContext();
             var plan = await repo.CollectionPlansWork.Where(x => x.CollectionPlanId == collectionPlanId).FirstOrDefaultAsync();
             if (plan != null)
             {
@@ -116,7 +116,7 @@ namespace OPCUA.Admin.Service
 
         public async Task ResetCollection(CollectionPlanWork collectionWork, string userName)
         {
-            var repo = new DataContext();
+            using var repo = new DataContext();
             var agentCollection = await repo.CollectionPlansWork.Where(x => x.CollectionPlanId == collectionWork.CollectionPlanId && x.AgentId == collectionWork.AgentId).FirstOrDefaultAsync();
             object old = agentCollection?.Clone();
 
@@ -136,7 +136,7 @@ namespace OPCUA.Admin.Service
 
         public async Task ChangeAgentCollection(CollectionPlanWork collectionPlanWork, string userName)
         {
-            var repo = new DataContext();
+            using var repo = new DataContext();
             var oldCollection = await repo.CollectionPlansWork.Where(x => x.CollectionPlanId == collectionPlanWork.CollectionPlanId).FirstOrDefaultAsync();
 
             if (oldCollection is not null)

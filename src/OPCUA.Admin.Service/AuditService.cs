@@ -32,7 +32,7 @@ namespace OPCUA.Admin.Service
 
         public async Task<List<AuditRow>> Get(ActionEnum? action, DateTime dateFrom, DateTime dateTo)
         {
-            var repo = new DataContext();
+            using var repo = new DataContext();
 
             var query = repo.AuditRows.Where(ar => (!action.HasValue || (action.HasValue && ar.Action == action.Value))
                                                         && ar.DateTime >= dateFrom
@@ -52,7 +52,7 @@ namespace OPCUA.Admin.Service
 
         private async Task Save(AuditRow audit)
         {
-            var repo = new DataContext();
+            using var repo = new DataContext();
 
             await repo.AuditRows.AddAsync(audit);
 

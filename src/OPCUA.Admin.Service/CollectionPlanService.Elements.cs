@@ -12,7 +12,7 @@ public partial class CollectionPlanService
 {
     private async Task<List<ElementConfiguration>> GetVariableConfiguration(int collectionPlanId)
     {
-        var repo = new DataContext();
+        using var repo = new DataContext();
 
         var variables = await repo.CollectionPlanSteps.Where(x => x.CollectionPlanId == collectionPlanId && x.CharType == nameof(ElementTypeEnum.V))
             .Join(repo.Variables, step => step.CharId, variable => variable.Id, (step, variable) => new { step.StepNumber, variable })
@@ -33,7 +33,7 @@ public partial class CollectionPlanService
 
     private async Task<List<ElementConfiguration>> GetTagConfiguration(int collectionPlanId)
     {
-        var repo = new DataContext();
+        using var repo = new DataContext();
 
         var tags = await repo.CollectionPlanTags.Where(x => x.CollectionPlanId == collectionPlanId)
             .Join(repo.Tags, planTag => planTag.TagId, tag => tag.Id, (planTag, tag) => new { planTag.TagIndex, tag })
@@ -52,7 +52,7 @@ public partial class CollectionPlanService
 
     public async Task<List<VariableCondition>> GetConditionsByVariable(int variableId)
     {
-        var repo = new DataContext();
+        using var repo = new DataContext();
 
         var conditions = await repo.Conditions.Where(x => x.VariableId == variableId).OrderBy(x => x.Id).ToListAsync();
 

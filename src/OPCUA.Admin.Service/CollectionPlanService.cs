@@ -43,7 +43,7 @@ public partial class CollectionPlanService: ICollectionPlanServices
 
     public async Task SaveConfiguration(ConfigurationCollectionPlan config, string userName)
     {
-        var repo = new DataContext();
+        using var repo = new DataContext();
 
         var entityStatus = await repo.CollectionPlansStatus
                                .FirstOrDefaultAsync(x => x.CollectionPlanId == config.CollectionPlanId);
@@ -94,7 +94,7 @@ public partial class CollectionPlanService: ICollectionPlanServices
     public async Task<List<CollectionPlanWork>> GetCollectionPlansReady()
     {
 
-        var repo = new DataContext();
+        using var repo = new DataContext();
 
         return await repo.CollectionPlansStatus.Join(repo.CollectionPlans, cpd => cpd.CollectionPlanId, cp => cp.Id, (cpd, cp) => new { cpd, cp })
             .Where(x => x.cpd.Done &&
@@ -111,7 +111,7 @@ public partial class CollectionPlanService: ICollectionPlanServices
 
     public async Task SaveVariableConditions(Variable variable, List<VariableCondition> conditions)
     {
-        var repo = new DataContext();
+        using var repo = new DataContext();
 
         var entitiesToDelete = repo.Conditions.Where(x => x.VariableId == variable.Id);
         repo.Conditions.RemoveRange(entitiesToDelete);
@@ -133,7 +133,7 @@ public partial class CollectionPlanService: ICollectionPlanServices
 
     private async Task AddChildrens(ITreeWinJALRATO node)
     {
-        var repo = new DataContext();
+        using var repo = new DataContext();
 
         var chilrenFolders = await repo.CollectionPlanFolders.Where(x => x.ParentId == node.Id).ToListAsync();
         foreach (var folder in chilrenFolders)

@@ -11,7 +11,7 @@ namespace OPCUA.Admin.Usecase
     {
         public async Task Execute()
         {
-            var dataContext = new DataContext();
+            using var dataContext = new DataContext();
             var dbCollectionPlanStatus = await dataContext.CollectionPlansStatus.ToListAsync();
 
             if (dbCollectionPlanStatus == null || dbCollectionPlanStatus.Count == 0)

@@ -63,7 +63,7 @@ namespace Opc.UaFx.Client
         internal void AddChild(OpcNodeInfo child) => _children.Add(child);
     }
 
-    public class OpcClient
+    public class OpcClient : IDisposable
     {
         private readonly string _serverAddress;
         private string _path;
@@ -91,6 +91,8 @@ namespace Opc.UaFx.Client
         {
             State = OpcClientState.Disconnected;
         }
+
+        public void Dispose() => Disconnect();
 
         public OpcNodeInfo BrowseNode(string nodeId) => Find(nodeId);
 

@@ -459,7 +459,7 @@ namespace LauncherPro.ViewModels
 
                 OpcSecurityMode securityMode = (OpcSecurityMode)SelectedSecurityMode.Value;
                 OpcSecurityAlgorithm securityAlgorithm = (OpcSecurityAlgorithm)SelectedSecurityAlgorithm.Value;
-                var client = new OpcClient(OpcServerAddress, new OpcSecurityPolicy(securityMode, securityAlgorithm));
+                using var client = new OpcClient(OpcServerAddress, new OpcSecurityPolicy(securityMode, securityAlgorithm));
 
                 if (!string.IsNullOrEmpty(OpcUser) && !string.IsNullOrEmpty(OpcPassword))
                 {

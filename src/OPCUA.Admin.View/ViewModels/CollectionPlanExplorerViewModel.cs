@@ -382,7 +382,7 @@ namespace OPCUA.Admin.View.ViewModels
 
         private bool SearchNode(TreeItem item, TagOpc nodeSearch)
         {
-            if (nodeSearch == null) return false;
+            if (nodeSearch == null || item == null) return false;
 
             if(item is NodeTree node && node.NodeId == nodeSearch.NodeId) 
             {
@@ -551,7 +551,7 @@ namespace OPCUA.Admin.View.ViewModels
             await Task.Run(() => {
                 if (string.IsNullOrEmpty(_searchOpcNode)) return;
 
-                var found = _opcTree.SearchByName(_searchOpcNode);
+                var found = _opcTree?.SearchByName(_searchOpcNode);
                 TreeItemsOpc = found != null ? [found] : [];
             });
         }

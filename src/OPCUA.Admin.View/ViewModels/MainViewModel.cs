@@ -33,6 +33,7 @@ namespace OPCUA.Admin.View.ViewModels
         private bool _menuOpen;
         private LanguageWrapper _currentLanguage;
         private ObservableCollection<LanguageWrapper> _languages;
+        private ResourceDictionary _languageDictionary;
 
         private ICommand _openLicenseCommand;
 
@@ -104,7 +105,7 @@ namespace OPCUA.Admin.View.ViewModels
 
         public ISnackbarMessageQueue SnackbarMessageQueue { get; set; }
 
-        public string CurrentViewName => CurrentView.Name;
+        public string CurrentViewName => CurrentView?.Name;
 
         public bool MenuEnabled => !_showProgress && _user != null;
 
@@ -255,6 +256,8 @@ namespace OPCUA.Admin.View.ViewModels
                 Source = new Uri("..\\Language\\" + initialCode + ".xaml", UriKind.Relative)
             };
             Language.GetInstance.SetDictionary(dict, initialCode);
+            Application.Current.Resources.MergedDictionaries.Remove(_languageDictionary);
+            _languageDictionary = dict;
             Application.Current.Resources.MergedDictionaries.Add(dict);
             CommandManager.InvalidateRequerySuggested();
 

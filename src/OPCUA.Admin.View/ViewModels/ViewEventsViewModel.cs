@@ -144,13 +144,20 @@ namespace OPCUA.Admin.View.ViewModels
 
         private async Task LoadData()
         {
-            var rows = await _auditService.Get(_selectedAction?.Key, _dateFrom, _dateTo);
-            AuditRows = new ObservableCollection<AuditWrapper>(
-                            rows.Select(s => new AuditWrapper()
-                            {
-                                AuditRow = s
-                            })
-                );
+            try
+            {
+                var rows = await _auditService.Get(_selectedAction?.Key, _dateFrom, _dateTo);
+                AuditRows = new ObservableCollection<AuditWrapper>(
+                                rows.Select(s => new AuditWrapper()
+                                {
+                                    AuditRow = s
+                                })
+                    );
+            }
+            catch (Exception)
+            {
+                await ShowNotification(Language.GetInstance.GetString("ErrorRetryMessage"), Language.GetInstance.GetString("Error"));
+            }
         }
 
         private void OpenDrawer(AuditWrapper auditRow)

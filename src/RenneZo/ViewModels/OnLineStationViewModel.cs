@@ -138,7 +138,9 @@ namespace RenneZo.ViewModels
         {
             try
             {
+                var token = _updateTaskCancellationTokenSource.Token;
                 var result = await _service.GetStationsOnLine();
+                if (token.IsCancellationRequested) return;
                 Stations = new ObservableCollection<OnLineStationWrapper>(result.Select(s => new OnLineStationWrapper
                 {
                     StationName = s.StationName,
